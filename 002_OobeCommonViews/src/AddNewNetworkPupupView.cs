@@ -9,7 +9,6 @@ using Tizen;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.Network.WiFi;
-using Tizen.Network.Connection;
 using Tizen.System;
 
 namespace Oobe.Common.Views

@@ -1,6 +1,7 @@
 using Oobe.Common.Styles;
 using Oobe.Common.Utils;
 using System;
+using Tizen.Network.WiFi;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.System;
@@ -47,6 +48,30 @@ namespace Oobe.Common.Views
                 TurnOff("WIFI_TURN_ON_WIFI", state);
             }
             Relayout += WifiView_Relayout;
+            // A rotation need not change this view's size, so it is not sure to raise Relayout.
+            Window.Instance.OrientationChanged += WifiView_Relayout;
+
+            Scan.Clicked += async (s, e) =>
+            {
+                StartScan();
+                await WiFiManager.ScanAsync();
+                ListView.SetItems(WiFiManager.GetFoundAPs());
+                FinishScan();
+            };
+            // WifiOff is selectable, so a click has already set its selection to the state wanted.
+            WifiOff.Clicked += async (s, e) =>
+            {
+                if (WifiOff.IsSelected)
+                {
+                    await WiFiManager.ActivateAsync();
+                    TurnOn(true);
+                }
+                else
+                {
+                    await WiFiManager.DeactivateAsync();
+                    TurnOff("WIFI_TURN_ON_WIFI", false);
+                }
+            };
         }
 
         /// <summary>

@@ -67,7 +67,7 @@ namespace Oobe
                 // Each resource class has its own Culture, so every translated assembly must be
                 // set separately or its texts stay in the old language.
                 Translations.Culture = cultureInfo;
-                Wifi.Controls.Wifi.Translations.Culture = cultureInfo;
+                Common.Resources.Wifi.Translations.Culture = cultureInfo;
             }
             catch (Exception e)
             {

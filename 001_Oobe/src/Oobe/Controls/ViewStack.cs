@@ -23,6 +23,7 @@ namespace Oobe.Controls
         public ViewStack()
         {
             ClippingMode = ClippingModeType.ClipToBoundingBox;
+            Layout = new ViewStackBaseCustomLayout();
             pageEnterAnimation = new Animation();
             pageLeaveAnimation = new Animation();
 
