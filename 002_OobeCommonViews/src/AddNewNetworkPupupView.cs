@@ -130,7 +130,7 @@ namespace Oobe.Common.Views
         private void ResetViewToPasswordOnly()
         {
             ContextView.SizeHeight = ScreenSizeUtils.YRatio * (ScreenSizeUtils.IsPortrait ? 260 : 270);
-            Size = new Size(ScreenSizeUtils.XRatio * (ScreenSizeUtils.IsPortrait ? 1016 : 1184), ScreenSizeUtils.XRatio * 570);
+            Size = new Size(ScreenSizeUtils.XRatio * (ScreenSizeUtils.IsPortrait ? 1016 : 1184), ScreenSizeUtils.YRatio * 570);
             // Appends the password row after the security type row. It is the last child of
             // ContextView.
             ContextView.Add(EntryPassView);

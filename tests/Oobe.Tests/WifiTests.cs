@@ -123,6 +123,8 @@ namespace Oobe.Tests
         [Fact]
         public void AddNetworkNeedsAnSsidAndAPasswordRowForSecuredTypes()
         {
+            // Half as wide and three quarters as high as the design.
+            StandInHost.Resize(960, 810);
             var popup = OpenAddNetwork();
             Assert.False(popup.AddButton.IsEnabled);
             popup.SsidEntry.Text = "Home";
@@ -133,6 +135,7 @@ namespace Oobe.Tests
 
             ChooseSecurityType(popup, WifiUISecurityType.WPA2PSK);
             Assert.Same(popup.ContextView, popup.EntryPassView.GetParent());
+            Assert.Equal((592f, 427.5f), (popup.SizeWidth, popup.SizeHeight));
             ChooseSecurityType(popup, WifiUISecurityType.None);
             Assert.Null(popup.EntryPassView.GetParent());
 
