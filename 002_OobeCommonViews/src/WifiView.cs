@@ -48,8 +48,6 @@ namespace Oobe.Common.Views
                 TurnOff("WIFI_TURN_ON_WIFI", state);
             }
             Relayout += WifiView_Relayout;
-            // A rotation need not change this view's size, so it is not sure to raise Relayout.
-            Window.Instance.OrientationChanged += WifiView_Relayout;
 
             Scan.Clicked += async (s, e) =>
             {

@@ -20,7 +20,8 @@ public static class StandInHost
 
     /// <summary>
     /// One frame: ends the playing animations that do not loop, runs the layouts of the views in the window,
-    /// then raises Relayout on each view in the window that is new there or whose size changed.
+    /// then raises Relayout on each view in the window that is new there or whose size changed (or on
+    /// every view after a Resize).
     /// </summary>
     public static void Frame()
     {
@@ -56,8 +57,15 @@ public static class StandInHost
     /// <summary>Raises Scrolling with the content scrolled down by y.</summary>
     public static void Scroll(ScrollableBase scrollable, float y) => scrollable.RaiseScrolling(new ScrollEventArgs(new Position(0, y)));
 
-    /// <summary>Resizes the window, raising OrientationChanged when portrait and landscape swap.</summary>
-    public static void Resize(int width, int height) => Window.Instance.Resize(width, height);
+    /// <summary>
+    /// Resizes the window, raising OrientationChanged when portrait and landscape swap; the window is laid
+    /// out anew, so the next frame raises Relayout on every view in it.
+    /// </summary>
+    public static void Resize(int width, int height)
+    {
+        Window.Instance.Resize(width, height);
+        Walk(Window.Instance.GetDefaultLayer(), view => view.LastRelayoutSize = null);
+    }
 
     private static void Walk(View view, Action<View> action)
     {
