@@ -6,11 +6,14 @@ using Tizen.NUI.BaseComponents;
 
 namespace Tizen.NUI;
 
-public class AlphaFunction(AlphaFunction.BuiltinFunctions function)
+/// <summary>The pace of an animation; the stand-in draws no frames between start and end, so it is not used.</summary>
+public class AlphaFunction
 {
-    public enum BuiltinFunctions { Linear, EaseOutSine }
+    public AlphaFunction(BuiltinFunctions function)
+    {
+    }
 
-    internal BuiltinFunctions Function { get; } = function;
+    public enum BuiltinFunctions { Linear, EaseOutSine }
 }
 
 /// <summary>

@@ -35,7 +35,10 @@ public class ScrollbarStyle
     public Color ThumbColor { get; set; }
 }
 
-public class Scrollbar(ScrollbarStyle style) : View
+/// <summary>A scrollbar of the given look; the stand-in draws nothing, so the look is not kept.</summary>
+public class Scrollbar : View
 {
-    internal ScrollbarStyle Style { get; } = style;
+    public Scrollbar(ScrollbarStyle style)
+    {
+    }
 }
