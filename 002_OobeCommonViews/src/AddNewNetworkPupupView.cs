@@ -73,6 +73,21 @@ namespace Oobe.Common.Views
         private void Instance_OrientationChanged(object sender, WindowOrientationChangedEventArgs e)
         {
             ConfigureSize();
+            // ConfigureSize gives the size without the password row; a password type keeps it.
+            if (currentSecurityType != WifiUISecurityType.None)
+            {
+                ResetViewToPasswordOnly();
+            }
+        }
+
+        protected override void Dispose(DisposeTypes type)
+        {
+            // A dismissed popup is disposed; it stops following the window's orientation.
+            if (type == DisposeTypes.Explicit)
+            {
+                Window.Instance.OrientationChanged -= Instance_OrientationChanged;
+            }
+            base.Dispose(type);
         }
 
         private void ConfigureFontStyle()

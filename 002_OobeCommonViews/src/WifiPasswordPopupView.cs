@@ -75,6 +75,16 @@ namespace Oobe.Common.Views
             ConfigureSize();
         }
 
+        protected override void Dispose(DisposeTypes type)
+        {
+            // A dismissed popup is disposed; it stops following the window's orientation.
+            if (type == DisposeTypes.Explicit)
+            {
+                Window.Instance.OrientationChanged -= Instance_OrientationChanged;
+            }
+            base.Dispose(type);
+        }
+
         private void ConfigureFontStyle()
         {
             Title.FontStyle = FontsStyles.AddRegularFontStyle(new PropertyMap());

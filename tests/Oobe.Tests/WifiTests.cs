@@ -118,6 +118,9 @@ namespace Oobe.Tests
             StandInHost.Click(popup.CancelButton);
 
             Assert.Same(view, Top());
+            // A dismissed popup no longer follows the window's orientation.
+            StandInHost.Resize(1080, 1920);
+            Assert.Equal(1184f, popup.SizeWidth);
         }
 
         [Fact]
@@ -136,11 +139,18 @@ namespace Oobe.Tests
             ChooseSecurityType(popup, WifiUISecurityType.WPA2PSK);
             Assert.Same(popup.ContextView, popup.EntryPassView.GetParent());
             Assert.Equal((592f, 427.5f), (popup.SizeWidth, popup.SizeHeight));
+            // Turned to portrait, the password row keeps its room and the typed password.
+            popup.PassEntry.Text = "secret123";
+            StandInHost.Resize(810, 960);
+            Assert.Equal((762f, 285f, 130f), (popup.SizeWidth, popup.SizeHeight, popup.ContextView.SizeHeight));
+            Assert.Equal("secret123", popup.PassEntry.Password);
             ChooseSecurityType(popup, WifiUISecurityType.None);
             Assert.Null(popup.EntryPassView.GetParent());
 
             StandInHost.Click(popup.CancelButton);
             Assert.Same(view, Top());
+            StandInHost.Resize(960, 810);
+            Assert.Equal(762f, popup.SizeWidth);
         }
 
         [Fact]

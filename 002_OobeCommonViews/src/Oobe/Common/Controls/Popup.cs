@@ -60,7 +60,7 @@ namespace Oobe.Common.Views
         }
 
         /// <summary>
-        /// Removes the view and its backdrop; does nothing when the popup is not shown.
+        /// Removes and disposes the view and its backdrop; does nothing when the popup is not shown.
         /// </summary>
         public void Dismiss()
         {
@@ -72,6 +72,7 @@ namespace Oobe.Common.Views
             Layer layer = Window.Instance.GetDefaultLayer();
             layer.Remove(content);
             layer.Remove(backdrop);
+            content.Dispose();
             backdrop.Dispose();
             backdrop = null;
             backdropDetector = null;
