@@ -231,12 +231,12 @@ namespace Oobe.Common.Views
                         continue;
                     }
 
-                    // A failed cast fires OnDismiss but still goes on to try the remaining APs.
+                    // A failed cast fires OnDismiss and ends the attempt, as the popup is closed.
                     if(connectingTask == null)
                     {
                         Log.Error("oobe", "Failed to cast connection task");
                         OnDismiss?.Invoke();
-                        continue;
+                        return;
                     }
                    
                     try
