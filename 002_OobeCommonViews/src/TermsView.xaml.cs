@@ -14,6 +14,8 @@ namespace Oobe.Common.Views
     public partial class TermsView
     {
         private TapGestureDetector tapGestureDetector;
+        // How far the checkbox is moved up now, so a later relayout moves it only by the change.
+        private float agreeCheckBoxShift;
 
         /// <summary>
         /// The action receives the new selection on every change of the agreement choice.
@@ -24,11 +26,13 @@ namespace Oobe.Common.Views
             InitializeComponent();
             ConfigureFontSyle();
             ConfigureSize();
-            // Each relayout of the guide label moves the checkbox up by the agree label's extra
-            // height.
+            // Each relayout of the guide label keeps the checkbox moved up by the agree label's
+            // extra height.
             GuideLabel.Relayout += (s, e) =>
             {
-                AgreeCheckBox.PositionY -= ScreenSizeUtils.GetExtraSizeHeight(AgreeLabel);
+                float extraHeight = ScreenSizeUtils.GetExtraSizeHeight(AgreeLabel);
+                AgreeCheckBox.PositionY += agreeCheckBoxShift - extraHeight;
+                agreeCheckBoxShift = extraHeight;
             };
 
             TermsLabel.Text = terms;
