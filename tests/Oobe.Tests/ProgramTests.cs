@@ -183,12 +183,12 @@ namespace Oobe.Tests
             Assert.Equal(1, first.Opacity);
             Assert.False(second);
 
-            // A page below the top only leaves the stack.
+            // A page below the top leaves the stack and the view.
             view.Add(third);
             view.Remove(first);
             Assert.Same(third, view.Current);
             Assert.Null(view.Previous);
-            Assert.Contains(first, view.Children);
+            Assert.DoesNotContain(first, view.Children);
 
             view.RemoveLastAdded();
             StandInHost.Frame();

@@ -72,11 +72,11 @@ public class OrientationalView : View
 
     public void RemoveLastAdded()
     {
-        if (Children.Any())
+        if (Current != null)
         {
-            // Children also holds pages still waiting for delayed removal, so the last child can
-            // be a page that has already left rather than Current.
-            View last = Children.Last();
+            // Current, not the last child: Children also holds pages still waiting for delayed
+            // removal.
+            View last = Current;
             this.Remove(last);
         }
     }
@@ -96,8 +96,8 @@ public class OrientationalView : View
 
     private async Task RemoveStacking(View child)
     {
-        // Only removing the top page animates. A page lower in the stack just leaves the list and
-        // stays attached as a child.
+        // Only removing the top page animates. A page lower in the stack leaves the list and this
+        // view at once.
         if (Current == child)
         {
             FinishAnimations();
@@ -114,6 +114,7 @@ public class OrientationalView : View
         else
         {
             views.Remove(child);
+            base.Remove(child);
         }
     }
 
@@ -131,9 +132,9 @@ public class OrientationalView : View
 
         if (type == DisposeTypes.Explicit)
         {
-            // opacityEffectAnimation is not disposed here.
             pageEnterAnimation.Dispose();
             pageLeaveAnimation.Dispose();
+            opacityEffectAnimation.Dispose();
         }
         base.Dispose(type);
     }
