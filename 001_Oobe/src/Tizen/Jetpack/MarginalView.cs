@@ -153,6 +153,7 @@ public class MarginalView : View
         // horizontal one.
         sideTop.SizeHeight = sideWidth;
         sideBottom.SizeHeight = sideWidth;
+        RelayoutDebug(sideWidth, marginalWidth);
     }
 
     private void InitDebug()
@@ -168,7 +169,8 @@ public class MarginalView : View
     }
 
     /// <summary>
-    /// Needs the left margin and the content width. It is not called from the relayout handler.
+    /// Needs the left margin and the content width. Each relayout calls it, so the overlays fit
+    /// whenever debug is turned on.
     /// </summary>
     private void RelayoutDebug(int margin, int marginalWidth)
     {
