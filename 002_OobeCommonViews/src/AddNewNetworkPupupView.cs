@@ -61,7 +61,7 @@ namespace Oobe.Common.Views
                 OnDismiss?.Invoke();
             };
             AddButton.Clicked += async (s, e) => {
-                await СonnectingToNetwork();
+                await ConnectingToNetwork();
             };
 
             ResetViewTo(WifiUISecurityType.None);
@@ -173,16 +173,16 @@ namespace Oobe.Common.Views
             FailurePassLabel.Hide();
         }
 
-        private async Task СonnectingToNetwork()
+        private async Task ConnectingToNetwork()
         {
             Log.Debug("oobe", "Scanning for SSID = " +  SsidEntry.Text);
 
-            IEnumerable<WiFiAP> potentialSsids = null;
+            IEnumerable<WiFiAP> potentialAps = null;
             try
             {
                 await WiFiManager.ScanSpecificAPAsync(SsidEntry.Text);
-                potentialSsids = WiFiManager.GetFoundSpecificAPs();
-                Log.Debug("oobe", $"Found {potentialSsids.Count()} potential APs");
+                potentialAps = WiFiManager.GetFoundSpecificAPs();
+                Log.Debug("oobe", $"Found {potentialAps.Count()} potential APs");
             }
             catch
             {
@@ -190,9 +190,9 @@ namespace Oobe.Common.Views
                 return;
             }
 
-            bool connectionSucess = false;
+            bool connectionSuccess = false;
             // No AP found with this SSID shows the unknown-network label and tries no connection.
-            if(potentialSsids == null || potentialSsids.Count() == 0)
+            if(potentialAps == null || potentialAps.Count() == 0)
             {
                 FailureSsidLabel.Show();
                 return;
@@ -201,12 +201,11 @@ namespace Oobe.Common.Views
             {
                 // Several APs can share the SSID, so each is tried in turn. The first one that
                 // reports true ends the loop.
-                foreach(var ap in potentialSsids)
+                foreach(var ap in potentialAps)
                 {
                     // The password is always masked in the log. Only whether it is set gets
                     // recorded.
-                    string temp = "Trying to add new network: SSID: " + ap.NetworkInformation.Bssid + " (" + ap.NetworkInformation.Essid + "), Password: " + (PassEntry == null ? "not set" : "XXXXXXXX") + ", Security type: " + currentSecurityType.GetUIName();
-                    Log.Debug("oobe", temp);
+                    Log.Debug("oobe", "Trying to add new network: SSID: " + ap.NetworkInformation.Bssid + " (" + ap.NetworkInformation.Essid + "), Password: " + (PassEntry == null ? "not set" : "XXXXXXXX") + ", Security type: " + currentSecurityType.GetUIName());
                     
                     // Security type and passphrase are set on each found AP right before
                     // connecting, using the values current at the time Add was tapped.
@@ -218,11 +217,9 @@ namespace Oobe.Common.Views
                     Task<bool> connectingTask = null;
                     try
                     {
-                        var connectionTask = ap.ConnectAsync();
                         // The "as" cast gives null unless ConnectAsync returns a Task<bool>. That
                         // null case is handled below.
-                        connectingTask = connectionTask as Task<bool>;
-                        connectionTask = null;
+                        connectingTask = ap.ConnectAsync() as Task<bool>;
                     } catch (Exception e)
                     {
                         string message = "Failed to connect to WiFI " + ap.NetworkInformation.Bssid + " (" + ap.NetworkInformation.Essid + ")Password: " + (PassEntry == null ? "not set" : "XXXXXXXX")
@@ -243,7 +240,7 @@ namespace Oobe.Common.Views
                     {
                         if (await connectingTask == true)
                         {
-                            connectionSucess = true;
+                            connectionSuccess = true;
                             break;
                         }
                     }
@@ -259,7 +256,7 @@ namespace Oobe.Common.Views
 
             // The popup closes only on a confirmed connection. Otherwise the password error label
             // stays visible.
-            if (connectionSucess)
+            if (connectionSuccess)
             {
                 OnDismiss?.Invoke();
             } else
