@@ -24,7 +24,7 @@ namespace Oobe.Common.Views
         {
             tapGestureDetector = new TapGestureDetector();
             InitializeComponent();
-            ConfigureFontSyle();
+            ConfigureFontStyle();
             ConfigureSize();
             // Each relayout of the guide label keeps the checkbox moved up by the agree label's
             // extra height.
@@ -81,7 +81,7 @@ namespace Oobe.Common.Views
             }
         }
 
-        private void ConfigureFontSyle()
+        private void ConfigureFontStyle()
         {
             GuideLabel.FontStyle = FontsStyles.AddRegularFontStyle(new PropertyMap());
             AgreeLabel.FontStyle = FontsStyles.AddRegularFontStyle(new PropertyMap());
@@ -90,11 +90,11 @@ namespace Oobe.Common.Views
         private void ConfigureSize()
         {
             var scale = TextUtils.GetFontSizeScale(Tizen.System.SystemSettings.FontSize);
-            var guildHegiht = 48 * scale + (ScreenSizeUtils.IsPortrait ? 72 : 63);
+            var guideHeight = 48 * scale + (ScreenSizeUtils.IsPortrait ? 72 : 63);
             var agreeHeight = 48 * scale + 55;
             // Scroller height is what remains of 1616 (portrait) or 760 (landscape) after the
             // guide and agree rows. At scale 1 in landscape: 760 - 111 - 103 = 546.
-            var scrollerHeight = (int)((ScreenSizeUtils.IsPortrait ? 1616 : 760) - guildHegiht - agreeHeight);
+            var scrollerHeight = (int)((ScreenSizeUtils.IsPortrait ? 1616 : 760) - guideHeight - agreeHeight);
             var width = ScreenSizeUtils.IsPortrait ? 824 : 1664;
             Bounding.Size = new Size(width * ScreenSizeUtils.XRatio, scrollerHeight * ScreenSizeUtils.YRatio, 0);
             Footnote.SizeWidth = (ScreenSizeUtils.IsPortrait ? 680 : 1520) * ScreenSizeUtils.XRatio;
