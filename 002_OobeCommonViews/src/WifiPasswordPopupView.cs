@@ -33,7 +33,7 @@ namespace Oobe.Common.Views
             ConfigureSize();
             ConfigureFontStyle();
 
-            Title.Text = String.Format(Translations.WIFI_ENTER_PASSWORD_TO_JOIN, wifiAp.NetworkInformation.Essid); ;
+            Title.Text = String.Format(Translations.WIFI_ENTER_PASSWORD_TO_JOIN, wifiAp.NetworkInformation.Essid);
             ConnectionFailure.Hide();
 
             Entry.TextChanged += (s, e) => UpdateOKButton();
@@ -120,26 +120,26 @@ namespace Oobe.Common.Views
 
         private void ConfigureSize()
         {
-            float systemFontSize = TextUtils.GetFontSizeScale(SystemSettings.FontSize);
+            float fontSizeScale = TextUtils.GetFontSizeScale(SystemSettings.FontSize);
 
             // Height grows with the font scale. In portrait at scale 1.0 that is 356 + 48 = 404,
             // times YRatio.
             Size = new Size(
                ScreenSizeUtils.XRatio * (ScreenSizeUtils.IsPortrait ? 1016 : 1184),
-               ScreenSizeUtils.YRatio * (ScreenSizeUtils.IsPortrait ? 356 + 48 * systemFontSize : 353 + 48 * systemFontSize)
+               ScreenSizeUtils.YRatio * (ScreenSizeUtils.IsPortrait ? 356 + 48 * fontSizeScale : 353 + 48 * fontSizeScale)
             );
 
-            Reveal.Size = new Size(ScreenSizeUtils.XRatio * systemFontSize * 48,
-                                               ScreenSizeUtils.YRatio * systemFontSize * 48);
+            Reveal.Size = new Size(ScreenSizeUtils.XRatio * fontSizeScale * 48,
+                                               ScreenSizeUtils.YRatio * fontSizeScale * 48);
 
-            Entry.Size = new Size(ScreenSizeUtils.XRatio * 680, ScreenSizeUtils.YRatio * systemFontSize * 27);
+            Entry.Size = new Size(ScreenSizeUtils.XRatio * 680, ScreenSizeUtils.YRatio * fontSizeScale * 27);
 
             Separator.SizeWidth = ScreenSizeUtils.XRatio * (ScreenSizeUtils.IsPortrait ? 856 : 1024);
             // override layout ratio
             Reveal.Margin = new Extents(0,
                                      0,
                                      0,
-                                     (ushort)(ScreenSizeUtils.YRatio * systemFontSize * 8));
+                                     (ushort)(ScreenSizeUtils.YRatio * fontSizeScale * 8));
         }
     }
 }
