@@ -133,34 +133,34 @@ namespace Oobe.Common.Views
 
         private void ScanningAnimation()
         {
-            Animation ScanningAnimation = null;
+            Animation scanningAnimation = null;
             // The animation is created only when Progress becomes visible and disposed when
             // hidden, so a hidden icon never keeps a looping animation running.
             Progress.VisibilityChanged += (s, e) =>
             {
                 if (e.Visibility == false)
                 {
-                    ScanningAnimation?.Stop();
-                    ScanningAnimation?.Clear();
-                    ScanningAnimation?.Dispose();
-                    ScanningAnimation = null;
+                    scanningAnimation?.Stop();
+                    scanningAnimation?.Clear();
+                    scanningAnimation?.Dispose();
+                    scanningAnimation = null;
                     // Resets the icon to 0 degrees so the next spin starts from the same
                     // orientation.
                     Progress.Orientation = new Rotation(new Radian(new Degree(0)), new Vector3(0, 0, -1));
                 }
                 else
                 {
-                    if (ScanningAnimation == null)
+                    if (scanningAnimation == null)
                     {
                         // One 180-degree turn per 1000 ms, looped; the 180 repeat is seamless only
                         // if the icon looks the same when rotated a half turn.
-                        ScanningAnimation = new Animation(1000);
-                        ScanningAnimation.Looping = true;
-                        ScanningAnimation.AnimateTo(
+                        scanningAnimation = new Animation(1000);
+                        scanningAnimation.Looping = true;
+                        scanningAnimation.AnimateTo(
                         Progress, "Orientation",
                         new Rotation(new Radian(new Degree(180)), new Vector3(0, 0, -1)),
                         new AlphaFunction(AlphaFunction.BuiltinFunctions.Linear));
-                        ScanningAnimation.Play();
+                        scanningAnimation.Play();
                     }
                 }
             };
