@@ -76,8 +76,7 @@ public class OrientationalView : View
         {
             // Current, not the last child: Children also holds pages still waiting for delayed
             // removal.
-            View last = Current;
-            this.Remove(last);
+            Remove(Current);
         }
     }
 
