@@ -7,7 +7,7 @@ namespace Tizen.NUI;
 
 public class NUIApplication : Tizen.Applications.Application
 {
-    /// <summary>Where TranslatableText and TranslatablePlaceholderText keys are looked up.</summary>
+    /// <summary>Where TranslatableText keys are looked up.</summary>
     public static ResourceManager MultilingualResourceManager { get; set; }
 
     /// <summary>Calls OnCreate, then runs a frame about every 16 ms until Exit or Ctrl-C.</summary>

@@ -61,13 +61,12 @@ public class TextLabel : View
         return lines * 1.2f * PixelSize;
     }
 
-    internal static string Translate(string key) => NUIApplication.MultilingualResourceManager?.GetString(key, CultureInfo.CurrentCulture) ?? key;
+    private static string Translate(string key) => NUIApplication.MultilingualResourceManager?.GetString(key, CultureInfo.CurrentCulture) ?? key;
 }
 
 public class TextField : View
 {
     private string text = string.Empty;
-    private string placeholderText;
     private int maxLength = int.MaxValue;
 
     public event EventHandler<TextChangedEventArgs> TextChanged;
@@ -96,13 +95,6 @@ public class TextField : View
             maxLength = value;
             Text = text;
         }
-    }
-
-    /// <summary>The placeholder; while TranslatablePlaceholderText is set, that key's translation.</summary>
-    public string PlaceholderText
-    {
-        get => TranslatablePlaceholderText != null ? TextLabel.Translate(TranslatablePlaceholderText) : placeholderText;
-        set => (placeholderText, TranslatablePlaceholderText) = (value, null);
     }
 
     public string TranslatablePlaceholderText { get; set; }
